@@ -106,11 +106,13 @@ public class GameMenuManager : MonoBehaviour
         if (backgroundMusic.GetComponent<AudioSource>().isPlaying)
         {
             backgroundMusic.GetComponent<AudioSource>().Stop();
+            isSilence = true;
             GameObject.Find("Silence").GetComponent<Image>().sprite = ((Resources.Load("Silence") as GameObject).GetComponent<SpriteRenderer>().sprite);
         }
         else
         {
             backgroundMusic.GetComponent<AudioSource>().Play();
+            isSilence = false;
             GameObject.Find("Silence").GetComponent<Image>().sprite = ((Resources.Load("NoSilence") as GameObject).GetComponent<SpriteRenderer>().sprite);
         }
     }
