@@ -11,10 +11,13 @@ using UnityEngine.UI;
 
 public static class Player
 {
+    static readonly List<string> logged = new List<string>();
+
     const string Usage = "click PATH, down PATH, drag PATH X Y, tap X Y, enter A B, exit A B, hit A B NX NY, velocity PATH X Y, wait SECONDS, show [PATH], quit";
 
     public static void Main()
     {
+        Host.Log = logged.Add;
         Scenes.Register();
         Host.Start();
         Console.WriteLine("Level progress is kept in " + Application.persistentDataPath);
@@ -87,7 +90,17 @@ public static class Player
         {
             return "Can't do \"" + line + "\": " + e.Message + "\n";
         }
-        return Changes(before, scene);
+        return Logged() + Changes(before, scene);
+    }
+
+    /// <summary>
+    /// What the scripts logged during the command, each message once with how often it came.
+    /// </summary>
+    static string Logged()
+    {
+        string text = string.Concat(logged.GroupBy(message => message).Select(same => same.Key + (same.Count() > 1 ? " (" + same.Count() + " times)" : "") + "\n"));
+        logged.Clear();
+        return text;
     }
 
     static GameObject Find(string path)

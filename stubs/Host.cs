@@ -309,7 +309,7 @@ namespace UnityEngine
             catch (Exception e)
             {
                 Exception cause = e is TargetInvocationException ? e.InnerException : e;
-                Log(cause.GetType().Name + ": " + cause.Message + " at " + cause.StackTrace?.Split('\n')[0].Trim());
+                Log(cause.GetType().Name + ": " + cause.Message + " " + cause.StackTrace?.Split('\n')[0].Trim());
             }
         }
 
