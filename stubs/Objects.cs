@@ -45,7 +45,7 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target)
         {
-            ((target as GameObject) ?? ((Component)target).gameObject).kept = true;
+            ((GameObject)target).kept = true;
         }
 
         public static bool operator ==(Object a, Object b)
