@@ -311,10 +311,14 @@ namespace UnityEngine
     {
         public Vector2 sizeDelta;
 
-        internal bool Holds(Vector2 point)
+        internal bool Holds(Vector2 point) => BoxHolds(position, sizeDelta, point);
+
+        /// <summary>
+        /// Whether the point lies in the box of that size around the centre.
+        /// </summary>
+        internal static bool BoxHolds(Vector3 centre, Vector2 size, Vector2 point)
         {
-            Vector3 centre = position;
-            return System.Math.Abs(point.x - centre.x) <= sizeDelta.x / 2 && System.Math.Abs(point.y - centre.y) <= sizeDelta.y / 2;
+            return System.Math.Abs(point.x - centre.x) <= size.x / 2 && System.Math.Abs(point.y - centre.y) <= size.y / 2;
         }
     }
 }

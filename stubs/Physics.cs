@@ -13,11 +13,7 @@ namespace UnityEngine
     {
         internal Vector2 size = new Vector2(1, 1);
 
-        internal override bool Holds(Vector2 point)
-        {
-            Vector3 centre = transform.position;
-            return System.Math.Abs(point.x - centre.x) <= size.x / 2 && System.Math.Abs(point.y - centre.y) <= size.y / 2;
-        }
+        internal override bool Holds(Vector2 point) => RectTransform.BoxHolds(transform.position, size, point);
     }
 
     public class CircleCollider2D : Collider2D
