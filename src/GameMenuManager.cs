@@ -123,15 +123,16 @@ public class GameMenuManager : MonoBehaviour
         PlayBlackScene();
         yield return new WaitForSeconds(2);
         // Loads the first level still locked, using its ID as the build index; Main.m_levels must
-        // already be loaded. If every level is unlocked, nothing is loaded.
+        // already be loaded. If every level is unlocked, the last level is loaded.
         foreach (Level item in Main.m_levels)
         {
             if (!item.UnLock)
             {
                 SceneManager.LoadScene(int.Parse(item.ID));
-                break;
+                yield break;
             }
         }
+        SceneManager.LoadScene(int.Parse(Main.m_levels[Main.m_levels.Count - 1].ID) + 1);
     }
     /// 播放黑屏进入动画，使其从左向右呈黑色。
     void PlayBlackScene()

@@ -23,6 +23,10 @@ public class Main : MonoBehaviour
     void Start()
     {
         m_levels = LevelSystem.LoadLevels();
+        // Level 1 is unlocked in the file and the levels read again, so its button shows unlocked
+        // from the first load.
+        LevelSystem.SetLevels("level 1", true);
+        m_levels = LevelSystem.LoadLevels();
         int j = 1;
         foreach (var item in m_levels)
         {
@@ -36,10 +40,6 @@ public class Main : MonoBehaviour
             }
 
         }
-
-        // Writes to the file after m_levels was read, so level 1 shows as unlocked only from the
-        // next load.
-        LevelSystem.SetLevels("level 1", true);
     }
 
 

@@ -472,14 +472,15 @@ public class MyGameManager : MonoBehaviour
         StartCoroutine(TakeBack());
     }
     /// <summary>
-    /// The target is read from the takeBackTool field, so the object destroyed is whichever one was
-    /// assigned last.
+    /// The target is copied from the takeBackTool field before the wait, so a tool taken back
+    /// meanwhile does not change which object this run destroys.
     /// </summary>
     IEnumerator TakeBack()
     {
+        GameObject tool = takeBackTool;
         takeBackTool.GetComponent<Animator>().SetTrigger("TakeBack");
         yield return new WaitForSeconds(0.3f);
-        Destroy(takeBackTool);
+        Destroy(tool);
     }
     /// <summary>
     /// 弹出警告窗口

@@ -30,8 +30,15 @@ public class PlaceObject : MonoBehaviour, IBeginDragHandler,IDragHandler,IEndDra
 
     /// <summary>
     /// Times of the last two taps on a non-road collider; a gap under 0.5 s counts as a double tap.
+    /// Shared, since whichever palette item handles a tap may differ from one tap to the next.
     /// </summary>
-    private float t1, t2;
+    private static float t1, t2;
+
+    /// <summary>
+    /// Frame of the last tap handled: every palette item runs Update, and only the first one in a
+    /// frame handles its tap.
+    /// </summary>
+    private static int tapFrame = -1;
 
     Vector3 roadBWormPos, roadBWormRot, roadYWormPos, roadYWormRot;
     bool isBlueWorm, isYellWorm;
@@ -440,8 +447,9 @@ public class PlaceObject : MonoBehaviour, IBeginDragHandler,IDragHandler,IEndDra
     {
         // A mouse click or the first touch starting; the raycast still uses Input.mousePosition,
         // which Unity maps from the touch.
-        if (Input.GetMouseButtonDown(0) || Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began)
+        if ((Input.GetMouseButtonDown(0) || Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began) && tapFrame != Time.frameCount)
         {
+            tapFrame = Time.frameCount;
             // A zero-direction raycast acts as a point test at the pointer's world position.
             RaycastHit2D hit2D = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
 

@@ -88,8 +88,10 @@ public class Sphere : MonoBehaviour {
         // Moving the box off-screen first removes it from play immediately, before the delayed
         // Destroy.
         threeBox.transform.position = new Vector2(-8, -8);
+        // Copied before the wait, since another box broken meanwhile overwrites threeBox.
+        GameObject box = threeBox;
         yield return new WaitForSeconds(.1f);
-        Destroy(threeBox);
+        Destroy(box);
         yield return new WaitForSeconds(2);
         Destroy(particle);
 

@@ -40,8 +40,14 @@ public class VungleAd : MonoBehaviour
 
     private void initializeEventHandlers()
     {
+        // The SDK's events outlive this object: handlers of one destroyed on the way back to the
+        // menu stay subscribed, so only the current instance answers.
         Vungle.adPlayableEvent += (string placementID, bool adPlayable) =>
         {
+            if (instance != this)
+            {
+                return;
+            }
             
 
             // Compared against a literal, not the placementID field, so both must be changed
@@ -79,6 +85,10 @@ public class VungleAd : MonoBehaviour
         };
         Vungle.onAdFinishedEvent += (string placementID, AdFinishedEventArgs args) =>
         {
+            if (instance != this)
+            {
+                return;
+            }
             // Reloads right after each ad so the next hint is ready.
             LoadRewardAd(placementID);
 
@@ -111,6 +121,10 @@ public class VungleAd : MonoBehaviour
         };
         Vungle.onInitializeEvent += () =>
         {
+            if (instance != this)
+            {
+                return;
+            }
             // Loading is started only after init succeeds.
             isInitialized = true;
             LoadRewardAd(placementID);

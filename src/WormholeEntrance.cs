@@ -17,11 +17,12 @@ public class WormholeEntrance : MonoBehaviour
     Vector2 m_preVelocity = Vector2.zero;
     IEnumerator ComingWormhole1()
     {
-        // Copied to a local because another body entering during the waits overwrites comeObj, and
-        // this run must keep moving its own body.
+        // Copied to locals because another body entering during the waits overwrites comeObj and
+        // m_preVelocity, and this run must keep moving its own body at its own speed.
         GameObject launcherObj = comeObj;
         // Read before the Rigidbody2D is destroyed, since the velocity is lost with it.
         m_preVelocity = launcherObj.GetComponent<Rigidbody2D>().velocity;
+        Vector2 preVelocity = m_preVelocity;
         MyGameManager.instance.PlayComeWormhole(launcherObj);
         // Removing the Rigidbody2D freezes the body; each matching branch below adds a fresh one
         // with mass 2.
@@ -43,7 +44,7 @@ public class WormholeEntrance : MonoBehaviour
                 launcherObj.GetComponent<Rigidbody2D>().mass = 2f;
                 // Only the size of the vertical part carries over, and its sign is dropped. A
                 // speed of (3, -4) becomes 4, so the body leaves at (4, 0).
-                float normarizeVelocity = new Vector2(0f, m_preVelocity.y).magnitude;
+                float normarizeVelocity = new Vector2(0f, preVelocity.y).magnitude;
                 launcherObj.GetComponent<Rigidbody2D>().velocity = normarizeVelocity * dir;
             }
             else if (GameObject.FindGameObjectWithTag("Wormhole2").transform.eulerAngles == new Vector3(0, 0, 0))
@@ -70,7 +71,7 @@ public class WormholeEntrance : MonoBehaviour
                 launcherObj.GetComponent<Collider2D>().enabled = true;
                 // Only the size of the horizontal part carries over. A speed of (-3, 5) leaves at
                 // (3, 0).
-                float normarizeVelocity = new Vector2(m_preVelocity.x, 0f).magnitude;
+                float normarizeVelocity = new Vector2(preVelocity.x, 0f).magnitude;
                 launcherObj.GetComponent<Rigidbody2D>().velocity = normarizeVelocity * dir;
             }
             else if (GameObject.FindGameObjectWithTag("Wormhole2").transform.eulerAngles == new Vector3(0, 0, 0))

@@ -41,7 +41,7 @@ namespace UnityEngine
         internal static float time;
         internal static int activeScene = -1;
         internal static int pendingScene = -1;
-        static int frame;
+        internal static int frame;
         static bool building;
         static readonly List<Timer> timers = new List<Timer>();
         static readonly List<(Collider2D, Collider2D)> contacts = new List<(Collider2D, Collider2D)>();

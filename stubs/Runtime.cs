@@ -56,6 +56,8 @@ namespace UnityEngine
         public static float deltaTime => Host.FrameTime;
 
         public static float realtimeSinceStartup => Host.time;
+
+        public static int frameCount => Host.frame;
     }
 
     public class WaitForSeconds

@@ -145,8 +145,8 @@ public class JobTests : GameTest
         OpenLevel(2);
         Drop("OneBox", 400);
         Run("enter BoxOne(Clone) GameArea", "down UI/GameScene/BlueWormhole", "tap 300 300", "wait 1");
-        Run("tap 400 300", "wait 0.4", "tap 400 300");
-        Assert.Equal("TakeBack", Triggers("BoxOne(Clone)").Last());
+        Run("down UI/GameScene/YellowWormhole", "tap 400 300", "wait 0.4", "tap 400 300");
+        Assert.Equal(new[] { "TakeBack" }, Triggers("BoxOne(Clone)"));
         Run("wait 0.3");
         Assert.Null(Find("BoxOne(Clone)"));
         Assert.Equal("x2", Text("UI/GameScene/OneBoxTool/OneBoxCount"));
@@ -155,6 +155,7 @@ public class JobTests : GameTest
         Assert.Null(Find("RoadWormhole(Clone)"));
         Run("wait 0.2");
         Assert.Equal("(300, 300)", Position("RoadWormhole(Clone)"));
+        Assert.Single(Host.ActiveObjects(), obj => obj.name == "RoadWormhole(Clone)");
     }
 
     [Fact]
@@ -263,9 +264,13 @@ public class JobTests : GameTest
         Assert.NotSame(manager, Find("GameManager"));
         GameObject music = Find("BackgroundMusic");
         GameObject ads = Find("ADmanager");
-        Run("click UI/GameScene/ReturnMenuButton");
+        Run("wait 1", "click UI/GameScene/ReturnMenuButton");
         Assert.Equal(1, Scene);
         Assert.True(music == null && ads == null);
+        int loads = 0;
+        Vungle.adPlayableEvent += (placementID, adPlayable) => loads++;
+        Run("wait 1.1");
+        Assert.Equal(1, loads);
     }
 
     [Fact]

@@ -16,9 +16,11 @@ public class RuleTests : GameTest
     public void LevelSystem_ReadsTheEarlierCopyAndSetsLevelsByNameOrId()
     {
         OpenMenu("001");
-        Assert.Equal("Locked", Sprite(Levels + "Level 1"));
+        Assert.Equal("Nolocked", Sprite(Levels + "Level 1"));
         Assert.Equal("Nolocked", Sprite(Levels + "Level 3"));
         Assert.Contains("id=\"1\" name=\"level 1\" unlock=\"1\"", LevelsFile);
+        Run("click Canvas/StartGamBtn", "wait 2");
+        Assert.Equal(2, Scene);
         LevelSystem.SetLevels1(3, false);
         LevelSystem.SetLevels("level 2", true);
         Assert.Contains("id=\"2\" name=\"level 2\" unlock=\"1\"", LevelsFile);
