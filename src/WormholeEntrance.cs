@@ -14,15 +14,14 @@ public class WormholeEntrance : MonoBehaviour
             StartCoroutine("ComingWormhole1");
         }
     }
-    Vector2 m_preVelocity = Vector2.zero;
     IEnumerator ComingWormhole1()
     {
-        // Copied to locals because another body entering during the waits overwrites comeObj and
-        // m_preVelocity, and this run must keep moving its own body at its own speed.
+        // Copied to a local because another body entering during the waits overwrites comeObj, and
+        // this run must keep moving its own body.
         GameObject launcherObj = comeObj;
-        // Read before the Rigidbody2D is destroyed, since the velocity is lost with it.
-        m_preVelocity = launcherObj.GetComponent<Rigidbody2D>().velocity;
-        Vector2 preVelocity = m_preVelocity;
+        // Read before the Rigidbody2D is destroyed, since the velocity is lost with it; a local, so
+        // a body entering during the waits does not change this body's exit speed.
+        Vector2 preVelocity = launcherObj.GetComponent<Rigidbody2D>().velocity;
         MyGameManager.instance.PlayComeWormhole(launcherObj);
         // Removing the Rigidbody2D freezes the body; each matching branch below adds a fresh one
         // with mass 2.
