@@ -23,7 +23,6 @@ public class MoveRoadTrigger : MonoBehaviour
 
     void Start()
     {
-        startPosition = Vector3.zero;
         startPosition = moveRoad.transform.position;
         // Overrides the field initializer of 2: the speed is 4 units per second.
         roadMoveSpeed = 4;

@@ -128,7 +128,6 @@ public class MyGameManager : MonoBehaviour
         isSphereMove = false;
         // The start position is stored before anything can move the ball. SphereBack puts the ball
         // back here.
-        sphereAwakPos = Vector2.zero;
         sphereAwakPos = sphere.transform.position;
     }
     private void Start()

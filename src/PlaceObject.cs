@@ -133,12 +133,11 @@ public class PlaceObject : MonoBehaviour, IBeginDragHandler,IDragHandler,IEndDra
                     // The ray preview is created once per drag and destroyed in OnEndDrag.
                     rayObject = Instantiate(ray, transform.position, Quaternion.identity);
                 }
-                Vector2 worldPosition = Vector2.zero;
                 rayObject.SetActive(true);
                 // Passes the UI position, not screen coordinates, into ScreenToWorldPoint; the
                 // same conversion is used for the spawn point in OnEndDrag, so preview and placed
                 // box line up.
-                worldPosition = Camera.main.ScreenToWorldPoint(imgRect.position);
+                Vector2 worldPosition = Camera.main.ScreenToWorldPoint(imgRect.position);
                 rayObject.transform.position = worldPosition;
 
             }
@@ -171,7 +170,6 @@ public class PlaceObject : MonoBehaviour, IBeginDragHandler,IDragHandler,IEndDra
             imgRect.sizeDelta = new Vector2(40, 40);
             if (Check())
             {
-                worldPosition = Vector2.zero;
                 worldPosition = Camera.main.ScreenToWorldPoint(transform.position);
                 // placeObjectIndex is never changed here, so each drop overwrites the same slot.
                 placeObject[placeObjectIndex] = Instantiate(MyGameManager.selectObject, worldPosition, Quaternion.identity);
@@ -261,8 +259,7 @@ public class PlaceObject : MonoBehaviour, IBeginDragHandler,IDragHandler,IEndDra
     /// </summary>
     void BuidBlueWormhole(GameObject wormholeRoad)
     {
-        var worldPosition = Vector2.zero;
-        worldPosition = wormholeRoad.transform.position;
+        Vector2 worldPosition = wormholeRoad.transform.position;
 
         Instantiate(MyGameManager.selectObject.gameObject, worldPosition, Quaternion.Euler(wormholeRoad.transform.localEulerAngles) );
 
@@ -293,8 +290,7 @@ public class PlaceObject : MonoBehaviour, IBeginDragHandler,IDragHandler,IEndDra
 
     void BuildYellowWormhole(GameObject wormRoad)
     {
-        var worldPosition = Vector2.zero;
-        worldPosition = wormRoad.transform.position;
+        Vector2 worldPosition = wormRoad.transform.position;
 
         Instantiate(MyGameManager.selectObject, worldPosition, Quaternion.Euler(wormRoad.transform.localEulerAngles));
 

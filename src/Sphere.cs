@@ -61,10 +61,9 @@ public class Sphere : MonoBehaviour {
         {
             ContactPoint2D contact = collision.contacts[0];
 
-            Vector2 direction = Vector2.zero;
             // Reflects the pre-impact direction and keeps its speed, so a Stone bounce loses no
             // energy. Example: (3,-4) against normal (0,1) gives (3,4).
-            direction = Vector2.Reflect(m_preTwoVelocity.normalized, contact.normal);
+            Vector2 direction = Vector2.Reflect(m_preTwoVelocity.normalized, contact.normal);
             gameObject.GetComponent<Rigidbody2D>().velocity = direction.normalized * m_preTwoVelocity.magnitude;
         }
         if (collision.gameObject.name == "BoxThree(Clone)" || collision.gameObject.name == "BoxThree")
@@ -82,8 +81,7 @@ public class Sphere : MonoBehaviour {
     IEnumerator BoxThreeCollision()
     {
 
-        var worldPosition = Vector2.zero;
-        worldPosition = threeBox.transform.position;
+        Vector2 worldPosition = threeBox.transform.position;
         var particle = Instantiate(threeBoxParticle, worldPosition, Quaternion.identity);
         // Moving the box off-screen first removes it from play immediately, before the delayed
         // Destroy.

@@ -37,8 +37,7 @@ public class WormholeEntrance : MonoBehaviour
         {
             if (GameObject.FindGameObjectWithTag("Wormhole2").transform.eulerAngles == new Vector3(0, 0, 90))
             {
-                Vector2 dir = Vector2.zero;
-                dir = new Vector2(1f, 0f);
+                Vector2 dir = new Vector2(1f, 0f);
                 launcherObj.AddComponent<Rigidbody2D>();
                 launcherObj.GetComponent<Rigidbody2D>().mass = 2f;
                 // Only the size of the vertical part carries over, and its sign is dropped. A
@@ -53,8 +52,6 @@ public class WormholeEntrance : MonoBehaviour
                 {
                     launcherObj.AddComponent<Rigidbody2D>();
                 }
-                Vector2 dir = Vector2.zero;
-                dir = new Vector2(0f, 1f);
                 launcherObj.GetComponent<Rigidbody2D>().mass = 2f;
                 launcherObj.GetComponent<Collider2D>().enabled = true;
             }
@@ -63,8 +60,7 @@ public class WormholeEntrance : MonoBehaviour
         {
             if (GameObject.FindGameObjectWithTag("Wormhole2").transform.eulerAngles == new Vector3(0, 0, 90))
             {
-                Vector2 dir = Vector2.zero;
-                dir = new Vector2(1f, 0f);
+                Vector2 dir = new Vector2(1f, 0f);
                 launcherObj.AddComponent<Rigidbody2D>();
                 launcherObj.GetComponent<Rigidbody2D>().mass = 2f;
                 launcherObj.GetComponent<Collider2D>().enabled = true;
@@ -76,8 +72,6 @@ public class WormholeEntrance : MonoBehaviour
             else if (GameObject.FindGameObjectWithTag("Wormhole2").transform.eulerAngles == new Vector3(0, 0, 0))
             {
                 launcherObj.AddComponent<Rigidbody2D>();
-                Vector2 dir = Vector2.zero;
-                dir = new Vector2(0f, 1f);
                 launcherObj.GetComponent<Rigidbody2D>().mass = 2f;
                 launcherObj.GetComponent<Collider2D>().enabled = true;
             }
