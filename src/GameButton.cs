@@ -118,9 +118,9 @@ public class GameButton : MonoBehaviour
                     GameObject.Find("UI/GameScene/Warn").GetComponent<Animator>().SetTrigger("WarnCancel");
                 }
                 // Iterating a Transform yields its children, so this hides every child of Tip.
-                foreach (object item in GameObject.Find("Tip").transform)
+                foreach (Transform item in GameObject.Find("Tip").transform)
                 {
-                    (item as Transform).gameObject.SetActive(false);
+                    item.gameObject.SetActive(false);
 
                 }
                

@@ -56,7 +56,7 @@ public class GameMenuManager : MonoBehaviour
         }
         timer = 0;
         // Requires a "Sphere" and Canvas/LevelUI in the scene, otherwise Start throws.
-        sphere = GameObject.Find("Sphere").gameObject;
+        sphere = GameObject.Find("Sphere");
         selectLevUI = GameObject.Find("Canvas/LevelUI").GetComponent<Animator>();
 
     }

@@ -14,7 +14,7 @@ public class Main : MonoBehaviour
         foreach (Transform item in GameObject.Find("Canvas/LevelUI/SeleLevUI/Level").transform)
         {
             item.name = "Level " + i;
-            item.transform.GetChild(0).GetComponent<Text>().text = "关卡 " + i;
+            item.GetChild(0).GetComponent<Text>().text = "关卡 " + i;
             i++;
         }
 

@@ -71,7 +71,7 @@ public class MyGameManager : MonoBehaviour
             isSceneObj = true;
         }
         //加载小球
-        sphere = GameObject.Find("Sphere").gameObject;
+        sphere = GameObject.Find("Sphere");
 
         //加载放置对象
         oneBox = Resources.Load("Obj/BoxOne") as GameObject;

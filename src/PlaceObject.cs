@@ -261,7 +261,7 @@ public class PlaceObject : MonoBehaviour, IBeginDragHandler,IDragHandler,IEndDra
     {
         Vector2 worldPosition = wormholeRoad.transform.position;
 
-        Instantiate(MyGameManager.selectObject.gameObject, worldPosition, Quaternion.Euler(wormholeRoad.transform.localEulerAngles) );
+        Instantiate(MyGameManager.selectObject, worldPosition, Quaternion.Euler(wormholeRoad.transform.localEulerAngles) );
 
         MyGameManager.isPlaceBlueWormh = false;
         MyGameManager.instance.ChangeGrey(GameObject.Find("BlueWormhole"));
@@ -284,7 +284,7 @@ public class PlaceObject : MonoBehaviour, IBeginDragHandler,IDragHandler,IEndDra
         }
 
 
-        Destroy(wormholeRoad.gameObject);
+        Destroy(wormholeRoad);
         MyGameManager.instance.StopWormhPlaceAnim(GameObject.Find("BlueWormhole"));
     }
 
@@ -331,7 +331,7 @@ public class PlaceObject : MonoBehaviour, IBeginDragHandler,IDragHandler,IEndDra
             GameObject.Find("Wormhole(Clone)").GetComponent<Collider2D>().isTrigger = true;
         }
 
-        Destroy(wormRoad.gameObject);
+        Destroy(wormRoad);
         MyGameManager.isPlaceYellowWormh = false;
         MyGameManager.instance.StopWormhPlaceAnim(GameObject.Find("YellowWormhole"));
     }
