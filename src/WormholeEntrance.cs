@@ -33,19 +33,18 @@ public class WormholeEntrance : MonoBehaviour
         yield return new WaitForSeconds(0.3f);
         // The angles are compared exactly, so only a rotation of exactly 0 or 90 degrees on z
         // picks a branch.
-        if (GameObject.Find("Wormhole(Clone)").transform.eulerAngles == new Vector3(0, 0, 0))
+        if (GameObject.Find("Wormhole(Clone)").transform.eulerAngles == Vector3.zero)
         {
             if (GameObject.FindGameObjectWithTag("Wormhole2").transform.eulerAngles == new Vector3(0, 0, 90))
             {
-                Vector2 dir = new Vector2(1f, 0f);
                 launcherObj.AddComponent<Rigidbody2D>();
                 launcherObj.GetComponent<Rigidbody2D>().mass = 2f;
                 // Only the size of the vertical part carries over, and its sign is dropped. A
                 // speed of (3, -4) becomes 4, so the body leaves at (4, 0).
                 float normarizeVelocity = new Vector2(0f, preVelocity.y).magnitude;
-                launcherObj.GetComponent<Rigidbody2D>().velocity = normarizeVelocity * dir;
+                launcherObj.GetComponent<Rigidbody2D>().velocity = normarizeVelocity * Vector2.right;
             }
-            else if (GameObject.FindGameObjectWithTag("Wormhole2").transform.eulerAngles == new Vector3(0, 0, 0))
+            else if (GameObject.FindGameObjectWithTag("Wormhole2").transform.eulerAngles == Vector3.zero)
             {
                 // No velocity is set here, so the body starts at rest and just falls.
                 if (launcherObj.GetComponent<Rigidbody2D>() == null)
@@ -60,16 +59,15 @@ public class WormholeEntrance : MonoBehaviour
         {
             if (GameObject.FindGameObjectWithTag("Wormhole2").transform.eulerAngles == new Vector3(0, 0, 90))
             {
-                Vector2 dir = new Vector2(1f, 0f);
                 launcherObj.AddComponent<Rigidbody2D>();
                 launcherObj.GetComponent<Rigidbody2D>().mass = 2f;
                 launcherObj.GetComponent<Collider2D>().enabled = true;
                 // Only the size of the horizontal part carries over. A speed of (-3, 5) leaves at
                 // (3, 0).
                 float normarizeVelocity = new Vector2(preVelocity.x, 0f).magnitude;
-                launcherObj.GetComponent<Rigidbody2D>().velocity = normarizeVelocity * dir;
+                launcherObj.GetComponent<Rigidbody2D>().velocity = normarizeVelocity * Vector2.right;
             }
-            else if (GameObject.FindGameObjectWithTag("Wormhole2").transform.eulerAngles == new Vector3(0, 0, 0))
+            else if (GameObject.FindGameObjectWithTag("Wormhole2").transform.eulerAngles == Vector3.zero)
             {
                 launcherObj.AddComponent<Rigidbody2D>();
                 launcherObj.GetComponent<Rigidbody2D>().mass = 2f;

@@ -17,6 +17,8 @@ namespace UnityEngine
 
         public static Vector2 zero => new Vector2(0, 0);
 
+        public static Vector2 right => new Vector2(1, 0);
+
         public float magnitude => (float)Math.Sqrt(x * x + y * y);
 
         public Vector2 normalized => magnitude > 1e-5f ? new Vector2(x / magnitude, y / magnitude) : zero;
