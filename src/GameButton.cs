@@ -15,15 +15,15 @@ public class GameButton : MonoBehaviour
     public static bool isPlayed = true;
 
     private Animator animator;
-    private Animator AnimInfo;
+    private Animator warnAnimator;
     private void Start()
     {
         animator = GetComponent<Animator>();
         GetComponent<Button>().onClick.AddListener(OnClick);
-        // Warn only exists in game scenes; in the menu AnimInfo stays null.
+        // Warn only exists in game scenes; in the menu warnAnimator stays null.
         if (GameObject.Find("UI/GameScene/Warn"))
         {
-            AnimInfo = GameObject.Find("UI/GameScene/Warn").GetComponent<Animator>();
+            warnAnimator = GameObject.Find("UI/GameScene/Warn").GetComponent<Animator>();
         }
     }
  
@@ -142,8 +142,8 @@ public class GameButton : MonoBehaviour
         // Level-select buttons: only a button showing the unlocked sprite loads a scene.
         if (gameObject.transform.parent.name == "Level")
         {
-            GameObject lockUrl = Resources.Load("Nolocked") as GameObject;
-            if (gameObject.GetComponent<Image>().sprite == lockUrl.GetComponent<SpriteRenderer>().sprite)
+            GameObject nolocked = Resources.Load("Nolocked") as GameObject;
+            if (gameObject.GetComponent<Image>().sprite == nolocked.GetComponent<SpriteRenderer>().sprite)
             {
                 // Build index is sibling index plus 2, so the first level button loads scene 2;
                 // reordering buttons or the build list shifts every mapping.
@@ -154,10 +154,11 @@ public class GameButton : MonoBehaviour
 
     private void Update()
     {
-        // Tip only exists where Warn does, so AnimInfo is expected to be set whenever this runs.
+        // Tip only exists where Warn does, so warnAnimator is expected to be set whenever this
+        // runs.
         if (GameObject.Find("Tip"))
         {
-            AnimatorStateInfo info = AnimInfo.GetCurrentAnimatorStateInfo(0);
+            AnimatorStateInfo info = warnAnimator.GetCurrentAnimatorStateInfo(0);
 
             // normalizedTime reaches 1 when one loop of the state has finished.
             if (info.normalizedTime >= 1)

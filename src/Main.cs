@@ -46,17 +46,17 @@ public class Main : MonoBehaviour
     //设置关卡的锁开启状态
     void DataBind(GameObject go, Level level)
     {
-        GameObject nolocked;
+        GameObject lockIcon;
 
         if (level.UnLock)
         {
-            nolocked = Resources.Load("Nolocked") as GameObject;
-            go.GetComponent<Image>().sprite = nolocked.GetComponent<SpriteRenderer>().sprite;
+            lockIcon = Resources.Load("Nolocked") as GameObject;
+            go.GetComponent<Image>().sprite = lockIcon.GetComponent<SpriteRenderer>().sprite;
         }
         else
         {
-            nolocked = Resources.Load("Locked") as GameObject;
-            go.GetComponent<Image>().sprite = nolocked.GetComponent<SpriteRenderer>().sprite;
+            lockIcon = Resources.Load("Locked") as GameObject;
+            go.GetComponent<Image>().sprite = lockIcon.GetComponent<SpriteRenderer>().sprite;
         }
 
     }

@@ -101,8 +101,8 @@ public class MyGameManager : MonoBehaviour
         {
             // The shown level number is the build index minus one. For example, build index 2
             // shows "关卡 1".
-            int nextScene = SceneManager.GetActiveScene().buildIndex - 1;
-            GameObject.Find("UI/GameScene/LevelName").GetComponent<Text>().text = "关卡 " + nextScene;
+            int levelNumber = SceneManager.GetActiveScene().buildIndex - 1;
+            GameObject.Find("UI/GameScene/LevelName").GetComponent<Text>().text = "关卡 " + levelNumber;
         }
         // Tutorial scenes clear these flags so the steps must be finished first. The Stop methods
         // set them back to true.

@@ -18,7 +18,7 @@ public class PlaceObject : MonoBehaviour, IBeginDragHandler,IDragHandler,IEndDra
     public static int placeObjectIndex;
 
     public GameObject space,ray;
-    private Vector3 spaceVector, screenImgRect,beginPosition;
+    private Vector3 spaceVector, screenImgPos,beginPosition;
     private RectTransform spaceRect;
     private Vector2 worldPosition;
     private RectTransform imgRect;
@@ -123,8 +123,8 @@ public class PlaceObject : MonoBehaviour, IBeginDragHandler,IDragHandler,IEndDra
             // that line.
             imgRect.position = new Vector3(globalMousePos.x + offset.x, spaceVector.y, 0);
 
-            // Check reads screenImgRect, so it must be refreshed before every Check call.
-            screenImgRect = Camera.main.WorldToScreenPoint(imgRect.position);
+            // Check reads screenImgPos, so it must be refreshed before every Check call.
+            screenImgPos = Camera.main.WorldToScreenPoint(imgRect.position);
 
             if (Check())
             {
@@ -233,17 +233,17 @@ public class PlaceObject : MonoBehaviour, IBeginDragHandler,IDragHandler,IEndDra
     }
 
     /// <summary>
-    /// True only if all four corners of the icon, centered on screenImgRect with its current
+    /// True only if all four corners of the icon, centered on screenImgPos with its current
     /// sizeDelta, fall inside the play area. Example: 35x35 at (100,200) tests (82.5,182.5) to
     /// (117.5,217.5).
     /// </summary>
     bool Check()
     {
         Vector2[] points = new Vector2[4];
-        points[0] = screenImgRect - new Vector3(imgRect.sizeDelta.x / 2, imgRect.sizeDelta.y / 2);
-        points[1] = screenImgRect - new Vector3(imgRect.sizeDelta.x / 2, -imgRect.sizeDelta.y / 2);
-        points[2] = screenImgRect - new Vector3(-imgRect.sizeDelta.x / 2, imgRect.sizeDelta.y / 2);
-        points[3] = screenImgRect - new Vector3(-imgRect.sizeDelta.x / 2, -imgRect.sizeDelta.y / 2);
+        points[0] = screenImgPos - new Vector3(imgRect.sizeDelta.x / 2, imgRect.sizeDelta.y / 2);
+        points[1] = screenImgPos - new Vector3(imgRect.sizeDelta.x / 2, -imgRect.sizeDelta.y / 2);
+        points[2] = screenImgPos - new Vector3(-imgRect.sizeDelta.x / 2, imgRect.sizeDelta.y / 2);
+        points[3] = screenImgPos - new Vector3(-imgRect.sizeDelta.x / 2, -imgRect.sizeDelta.y / 2);
         for (int i = 0; i < 4; i++)
         {
             if (!RectTransformUtility.RectangleContainsScreenPoint(spaceRect, points[i], Camera.main))
@@ -361,11 +361,11 @@ public class PlaceObject : MonoBehaviour, IBeginDragHandler,IDragHandler,IEndDra
         }
 
     }
-    void DeleteYellowWormh(GameObject blueWormh)
+    void DeleteYellowWormh(GameObject yellowWormh)
     {
         isYellWorm = true;
-        roadYWormPos = blueWormh.transform.position;
-        roadYWormRot = blueWormh.transform.localEulerAngles;
+        roadYWormPos = yellowWormh.transform.position;
+        roadYWormRot = yellowWormh.transform.localEulerAngles;
         Invoke("BuildRoadWorm", 0.5f);
         
         MyGameManager.instance.ChangeWhite(GameObject.Find("YellowWormhole"));

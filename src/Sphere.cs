@@ -15,7 +15,7 @@ public class Sphere : MonoBehaviour {
 
     GameObject threeBox;
 
-    Vector2 m_preTwoVelocity = Vector2.zero;
+    Vector2 m_preStoneVelocity = Vector2.zero;
     Vector2 m_preThreeVelocity = Vector2.zero;
 
     // Use this for initialization
@@ -46,7 +46,7 @@ public class Sphere : MonoBehaviour {
             
             // Velocity is sampled before contact because on OnCollisionEnter2D the physics step
             // has already changed it.
-            m_preTwoVelocity = gameObject.GetComponent<Rigidbody2D>().velocity;
+            m_preStoneVelocity = gameObject.GetComponent<Rigidbody2D>().velocity;
         }
         if (collision.gameObject.name == "RecordV")
         {
@@ -63,8 +63,8 @@ public class Sphere : MonoBehaviour {
 
             // Reflects the pre-impact direction and keeps its speed, so a Stone bounce loses no
             // energy. Example: (3,-4) against normal (0,1) gives (3,4).
-            Vector2 direction = Vector2.Reflect(m_preTwoVelocity.normalized, contact.normal);
-            gameObject.GetComponent<Rigidbody2D>().velocity = direction.normalized * m_preTwoVelocity.magnitude;
+            Vector2 direction = Vector2.Reflect(m_preStoneVelocity.normalized, contact.normal);
+            gameObject.GetComponent<Rigidbody2D>().velocity = direction.normalized * m_preStoneVelocity.magnitude;
         }
         if (collision.gameObject.name == "BoxThree(Clone)" || collision.gameObject.name == "BoxThree")
         {
